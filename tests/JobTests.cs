@@ -1,0 +1,50 @@
+using Unity.Netcode;
+using Xunit;
+
+namespace Dual
+{
+    public class JobTests
+    {
+        Program game = new Program();
+
+        public JobTests()
+        {
+            NetworkManager.Server = null;
+        }
+
+        [Fact]
+        public void HostStartsWithoutAPlayerOfItsOwn()
+        {
+            game.Frame("1 Host");
+            Assert.Equal("1: Transport: NetworkTransport Mode: Host\n  cursor None\n", game.Frame("1"));
+        }
+
+        [Fact]
+        public void ClientJoinsAServerOnlyWhenOneRuns()
+        {
+            game.Frame("2 Client");
+            Assert.Contains("[Client]", game.Frame("2"));
+            game.Frame("1 Server");
+            game.Frame("2 Client");
+            Assert.Contains("Mode: Client\n  own (", game.Frame("2"));
+            Assert.Matches(@"Mode: Server\n  other \((-51.5, 25, 2.5|70, 1.7, -75.7)\) body 0 look 0 camera False", game.Frame("1"));
+        }
+
+        [Fact]
+        public void PlayerControl()
+        {
+            game.Frame("1 Host");
+            game.Frame("2 Client");
+            for (int i = 0; i < 30; i++)
+            {
+                game.Frame("2");
+            }
+            Assert.Matches(@"own \((-51, 0, 2.5|70.5, 0, -75.7)\) body 0 look 0 camera True\n  cursor None", game.Frame("2 W"));
+            Assert.Matches(@"own \((-50.5, 0, 2|71, 0, -76.2)\) body 90 ", game.Frame("2 MouseX=90 W A"));
+            Assert.Contains(", 0.7, ", game.Frame("2 Space"));
+            Assert.Contains(", 1.3, ", game.Frame("2 Space"));
+            Assert.Contains("body 120 look 80 camera True\n  cursor Locked", game.Frame("2 MouseX=30 MouseY=100 Mouse0"));
+            Assert.Contains("look 280 camera True\n  cursor None", game.Frame("2 MouseY=-170 Escape"));
+        }
+    }
+}
