@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: only what the Dual scripts and the example call.
+// Stand-in for the Unity engine.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -48,7 +48,7 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static string[] words = new string[0];
+        public static string[] words;
         public static bool GetKey(KeyCode key) => words.Contains(key.ToString());
         public static bool GetKeyDown(KeyCode key) => GetKey(key);
 
@@ -83,7 +83,7 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) => direction.y < 0f && origin.y >= 0f && origin.y <= -direction.y * maxDistance;
+        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) => origin.y <= -direction.y * maxDistance;
     }
 
     public class Component

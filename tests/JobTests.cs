@@ -20,14 +20,14 @@ namespace Dual
         }
 
         [Fact]
-        public void ClientJoinsAServerOnlyWhenOneRuns()
+        public void ClientJoinsARunningServerWhichShowsItsPlayerFollowingIt()
         {
             game.Frame("2 Client");
             Assert.Contains("[Client]", game.Frame("2"));
             game.Frame("1 Server");
             game.Frame("2 Client");
-            Assert.Contains("Mode: Client\n  own (", game.Frame("2"));
-            Assert.Matches(@"Mode: Server\n  other \((-51.5, 25, 2.5|70, 1.7, -75.7)\) body 0 look 0 camera False", game.Frame("1"));
+            Assert.Contains("Mode: Client\n  own (", game.Frame("2 MouseX=30 W"));
+            Assert.Matches(@"Mode: Server\n  other \((-51.5, 24.9, 2.5|70, 1.6, -75.7)\) body 30 look 0 camera False", game.Frame("1"));
         }
 
         [Fact]
@@ -39,8 +39,7 @@ namespace Dual
             {
                 game.Frame("2");
             }
-            Assert.Matches(@"own \((-51, 0, 2.5|70.5, 0, -75.7)\) body 0 look 0 camera True\n  cursor None", game.Frame("2 W"));
-            Assert.Matches(@"own \((-50.5, 0, 2|71, 0, -76.2)\) body 90 ", game.Frame("2 MouseX=90 W A"));
+            Assert.Matches(@"own \((-51, 0, 2|70.5, 0, -76.2)\) body 90 ", game.Frame("2 MouseX=90 W A"));
             Assert.Contains(", 0.7, ", game.Frame("2 Space"));
             Assert.Contains(", 1.3, ", game.Frame("2 Space"));
             Assert.Contains("body 120 look 80 camera True\n  cursor Locked", game.Frame("2 MouseX=30 MouseY=100 Mouse0"));

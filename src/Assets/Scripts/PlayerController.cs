@@ -106,6 +106,12 @@ namespace Dual
                 }
                 gravityControl = new Vector3(gravityControl.x, gravityControl.y - gravity, gravityControl.z);
                 rb.velocity = transform.TransformDirection(gravityControl);
+                SetTransformServerRpc(transform.position, transform.rotation);
+            }
+            else
+            {
+                transform.position = serverPos.Value;
+                transform.rotation = serverRot.Value;
             }
         }
     }
