@@ -34,7 +34,7 @@ namespace Dual
                 controller.mouseSensitivity = 1f;
                 controller.jumpRayDistance = 0.2f;
                 controller.jumpSpeed = 8f;
-                controller.gravity = 1f;
+                controller.gravity = 10f;
                 return player;
             };
             scene.AddComponent<DualManager>();
@@ -55,7 +55,7 @@ namespace Dual
             {
                 player.SendMessage("Update");
                 Rigidbody body = player.GetComponent<Rigidbody>();
-                player.transform.position += body.velocity * 0.1f;
+                player.transform.position += body.velocity * Time.deltaTime;
                 if (player.transform.position.y < 0f)
                 {
                     player.transform.position.y = body.velocity.y = 0f;

@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace Unity.Netcode
 {
-    // with no code generation, an RPC runs where it is called
+    // an RPC runs where it is called
     public class ServerRpcAttribute : Attribute
     {
     }
@@ -32,7 +32,7 @@ namespace Unity.Netcode
 
     public class NetworkConfig
     {
-        public byte[] ConnectionData = new byte[0];
+        public byte[] ConnectionData;
         public NetworkTransport NetworkTransport = new NetworkTransport();
         public Func<GameObject> PlayerPrefab;
     }

@@ -77,8 +77,12 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random random = new System.Random();
-        public static int Range(int min, int max) => random.Next(min, max);
+        public static int Range(int min, int max) => new System.Random().Next(min, max);
+    }
+
+    public static class Time
+    {
+        public static float deltaTime = 0.1f;
     }
 
     public static class Physics

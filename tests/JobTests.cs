@@ -10,13 +10,14 @@ namespace Dual
         public JobTests()
         {
             NetworkManager.Server = null;
+            UnityEngine.Time.deltaTime = 0.1f;
         }
 
         [Fact]
-        public void HostStartsWithoutAPlayerOfItsOwn()
+        public void HostStartsWithAPlayerOfItsOwn()
         {
             game.Frame("1 Host");
-            Assert.Equal("1: Transport: NetworkTransport Mode: Host\n  cursor None\n", game.Frame("1"));
+            Assert.Contains("Mode: Host\n  own (", game.Frame("1"));
         }
 
         [Fact]
@@ -34,16 +35,16 @@ namespace Dual
         public void PlayerControl()
         {
             game.Frame("1 Host");
-            game.Frame("2 Client");
             for (int i = 0; i < 30; i++)
             {
-                game.Frame("2");
+                game.Frame("1");
             }
-            Assert.Matches(@"own \((-51, 0, 2|70.5, 0, -76.2)\) body 90 ", game.Frame("2 MouseX=90 W A"));
-            Assert.Contains(", 0.7, ", game.Frame("2 Space"));
-            Assert.Contains(", 1.3, ", game.Frame("2 Space"));
-            Assert.Contains("body 120 look 80 camera True\n  cursor Locked", game.Frame("2 MouseX=30 MouseY=100 Mouse0"));
-            Assert.Contains("look 280 camera True\n  cursor None", game.Frame("2 MouseY=-170 Escape"));
+            Assert.Matches(@"own \((-51, 0, 2|70.5, 0, -76.2)\) body 90 ", game.Frame("1 MouseX=90 W A"));
+            Assert.Contains(", 0.7, ", game.Frame("1 Space"));
+            Assert.Contains(", 1.3, ", game.Frame("1 Space"));
+            Assert.Contains("body 120 look 80 camera True\n  cursor Locked", game.Frame("1 MouseX=30 MouseY=100 Mouse0"));
+            UnityEngine.Time.deltaTime = 0.2f;
+            Assert.Matches(", 2.4, .* look 280 camera True\n  cursor None", game.Frame("1 MouseY=-170 Escape"));
         }
     }
 }

@@ -31,6 +31,7 @@ namespace Dual
         {
             if (GUILayout.Button("Host"))
             {
+                NetworkManager.Singleton.NetworkConfig.ConnectionData = Encoding.ASCII.GetBytes("test");
                 NetworkManager.Singleton.ConnectionApprovalCallback += ApprovalCheck;
                 NetworkManager.Singleton.StartHost();
             }

@@ -104,7 +104,7 @@ namespace Dual
                 {
                     gravityControl = new Vector3(gravityControl.x, gravityControl.y + jumpSpeed, gravityControl.z);
                 }
-                gravityControl = new Vector3(gravityControl.x, gravityControl.y - gravity, gravityControl.z);
+                gravityControl = new Vector3(gravityControl.x, gravityControl.y - gravity * Time.deltaTime, gravityControl.z);
                 rb.velocity = transform.TransformDirection(gravityControl);
                 SetTransformServerRpc(transform.position, transform.rotation);
             }
