@@ -39,7 +39,7 @@ namespace Unity.Netcode
 
     public class NetworkManager : MonoBehaviour
     {
-        public delegate void ConnectionApprovedDelegate(bool approved, uint? hash, bool createPlayerObject, Vector3 position, Quaternion rotation);
+        public delegate void ConnectionApprovedDelegate(bool approved, uint? playerPrefabHash, bool createPlayerObject, Vector3 position, Quaternion rotation);
 
         public static NetworkManager Singleton, Server;
         static ulong nextClientId;
@@ -66,7 +66,7 @@ namespace Unity.Netcode
             Server?.ConnectionApprovalCallback(NetworkConfig.ConnectionData, nextClientId++, Approved);
         }
 
-        void Approved(bool approved, uint? hash, bool createPlayerObject, Vector3 position, Quaternion rotation)
+        void Approved(bool approved, uint? playerPrefabHash, bool createPlayerObject, Vector3 position, Quaternion rotation)
         {
             IsClient = approved;
             if (approved && createPlayerObject)

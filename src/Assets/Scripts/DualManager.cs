@@ -57,7 +57,7 @@ namespace Dual
                 isPlayer = true;
             }
             bool approve = true;
-            uint? sceneManagementValidationResult = null;
+            uint? playerPrefabHash = null;
             int spawnselect = Random.Range(0, 2);
             Vector3 spawnPoint = Vector3.zero;
             if (spawnselect == 0)
@@ -69,7 +69,7 @@ namespace Dual
             }
             Vector3 spawnRot = Vector3.zero;
 
-            callback(approve, sceneManagementValidationResult, isPlayer, spawnPoint, Quaternion.Euler(spawnRot));
+            callback(approve, playerPrefabHash, isPlayer, spawnPoint, Quaternion.Euler(spawnRot));
         }
 
         //displays the current connectivity status on screen
